@@ -1,0 +1,89 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameController : MonoBehaviour
+{
+    public bool isTutorial;
+    long lastAddedEnergy;
+    [SerializeField]
+    public Levels.LevelInfo levelInfo;
+    void Start()
+    {
+        Constants.Init();
+        instance.isTutorial = isTutorial;
+        levelInfo = Levels.GetLevel(MatchInfo.instance.levelId);
+        instance.silver = levelInfo.startSilver;
+        instance.health = levelInfo.startHealth;
+        instance.OnCreate();
+        Dordevel.SoundManager.Play("fight_music", true);
+        lastAddedEnergy = (long)PlayerPrefs.GetFloat("lastAddedEnergy", 0f);
+        PanelManager.GetInstance(typeof(TopPanel)).Hide();
+        StartCoroutine(CheckEnergy());
+        UIController.GetInstance().UpdateUI();
+    }
+    IEnumerator CheckEnergy()
+    {
+        while (true)
+        {
+            var time = Utils.GetCurrentTime();
+            if (time >= lastAddedEnergy + 3 * 60)
+            {
+                if (lastAddedEnergy > 0)
+                {
+                    var energy = (time - lastAddedEnergy) / (3 * 60);
+                    lastAddedEnergy = time;
+                    PlayerPrefs.SetFloat("lastAddedEnergy", lastAddedEnergy);
+                    PlayerInfo.Add(PlayerInfo.Param.Energy, energy);
+                    if (PanelManager.GetInstance(typeof(TopPanel)).IsVisible())
+                    {
+                        PanelManager.GetInstance(typeof(TopPanel)).Show();
+                    }
+                }
+                else
+                {
+                    lastAddedEnergy = time;
+                    PlayerPrefs.SetFloat("lastAddedEnergy", time);
+                }
+            }
+
+            yield return new WaitForSeconds(3 * 60);
+        }
+    }
+    #region Static
+
+    private static GameController m_Factory = null;
+
+    public static GameController factory
+    {
+        get
+        {
+            if (null == m_Factory)
+            {
+                m_Factory = FindObjectOfType<GameController>();
+            }
+            return m_Factory;
+        }
+    }
+
+    private static BaseGameController m_Instance;
+    public static BaseGameController instance
+    {
+        get
+        {
+            if (null == m_Instance)
+            {
+                m_Instance = factory.gameObject.AddComponent<OfflineGameController>();
+            }
+
+            return m_Instance;
+        }
+    }
+
+    #endregion
+
+    public void LeaveGame()
+    {
+        instance.LeaveGame();
+    }
+}
