@@ -1,0 +1,7 @@
+namespace Dordevel
+{
+    public static class DordevelSettings
+    {
+        public static bool Logging = true;
+    }
+}
