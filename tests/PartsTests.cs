@@ -237,6 +237,14 @@ public class PartsTests
             Assert.Contains("LoadButton", log);
             Assert.Contains("RunButtonAction", log);
             Assert.Contains("ShowAd", log);
+
+            // Nothing in the game sets the dummy ad's switch; the test turns it on.
+            typeof(DordevelAds).GetField("DummyAdShow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+            Engine.Step();
+            Assert.True(Host.Shows("Dordevel waz here"));
+            Host.Click("Close");
+            Assert.Equal(2, closed);
+            Assert.False(Host.Shows("Dordevel waz here"));
         }
         finally
         {
