@@ -107,7 +107,7 @@ public static class Scenes
         update.sellPrice = Label("Price", update.sellButton);
         update.gameObject.SetActive(false);
 
-        // A field of 13 x 5 cubes with the road along z = 2, from x = 0 to x = 12.
+        // Field cubes in rows z = 0 and z = 4 beside the road along z = 2, from x = 0 to x = 12.
         var route = Add<RouteGizmos>("Route");
         for (int x = 0; x <= 12; x += 4)
         {
