@@ -77,7 +77,7 @@ public static class Engine
     public static string ScreenText() =>
         string.Join("\n", Scene<Text>().Where(t => t.enabled).Select(t => t.text).Concat(GUI.s_Lines));
 
-    static IEnumerable<T> Scene<T>() => s_Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components).OfType<T>();
+    internal static IEnumerable<T> Scene<T>() => s_Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components).OfType<T>();
 
     static List<Behaviour> Live() => Scene<Behaviour>().Where(b => b.enabled && b.m_Awoken).ToList();
 

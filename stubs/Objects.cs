@@ -59,11 +59,9 @@ public class Object
         return go;
     }
 
-    static IEnumerable<T> InScene<T>() => Engine.s_Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components).Where(c => !c.m_Destroyed).OfType<T>();
+    public static T FindObjectOfType<T>() where T : Object => Engine.Scene<T>().FirstOrDefault();
 
-    public static T FindObjectOfType<T>() where T : Object => InScene<T>().FirstOrDefault();
-
-    public static T[] FindObjectsOfType<T>() where T : Object => InScene<T>().ToArray();
+    public static T[] FindObjectsOfType<T>() where T : Object => Engine.Scene<T>().ToArray();
 }
 
 public class ScriptableObject : Object
