@@ -17,11 +17,11 @@ public class MoveCamera : MonoBehaviour
             // Movement is inverted against the drag and scaled by orthographic size, so zoomed-out
             // views pan faster; with size 19 a 20-pixel drag moves 19 units.
             if (Input.GetTouch(0).deltaPosition.x != 0 || Input.GetTouch(0).deltaPosition.y != 0)
-                target.position += new Vector3(-Input.GetTouch(0).deltaPosition.x, 0, -Input.GetTouch(0).deltaPosition.y) * cam.orthographicSize / (20);
+                target.position += new Vector3(-Input.GetTouch(0).deltaPosition.x, 0, -Input.GetTouch(0).deltaPosition.y) * cam.orthographicSize / 20;
         }
 
         // Clamping runs every frame, even without touch, so bounds changed elsewhere still apply.
-        corrPos = new Vector3(target.position.x, target.position.y, target.position.z);
+        corrPos = target.position;
         if (target.position.x < GameController.instance.minX)
             corrPos.x = GameController.instance.minX;
         if (target.position.x > GameController.instance.maxX)

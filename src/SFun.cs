@@ -59,8 +59,7 @@ public class SFun
 	/// </summary>
 	public static string ColorToHex(Color32 color)
 	{
-		string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 
 	/// <summary>
@@ -73,8 +72,7 @@ public class SFun
 		byte g = byte.Parse(hex.Substring(2,2), System.Globalization.NumberStyles.HexNumber);
 		byte b = byte.Parse(hex.Substring(4,2), System.Globalization.NumberStyles.HexNumber);
 		byte a = byte.Parse(hex.Substring(6,2), System.Globalization.NumberStyles.HexNumber);
-		Color32 c32 = new Color32(r,g,b,a);
-		return c32;
+		return new Color32(r,g,b,a);
 	}
 
 

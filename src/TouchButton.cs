@@ -25,20 +25,20 @@ public class TouchButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     void Start()
     {
-        foreach (Text t in GetComponentsInChildren<Text>())
+        foreach (Text text in GetComponentsInChildren<Text>())
         {
-			ChildText.Add(t.GetComponent<Text>());
-			OrigTextColor.Add(t.color);
+			ChildText.Add(text);
+			OrigTextColor.Add(text.color);
 			// Keeps the text color and sets alpha to hex 80, about half opacity.
-			PressedTextColor.Add(SFun.HexToColor(SFun.ColorToHex(t.color).Substring(0,6) + "80"));
+			PressedTextColor.Add(SFun.HexToColor(SFun.ColorToHex(text.color).Substring(0,6) + "80"));
         }
 
 		// GetComponentsInChildren includes this object's own Image, so it is also tinted and
 		// restored through this list.
-		foreach (Image t in GetComponentsInChildren<Image>())
+		foreach (Image image in GetComponentsInChildren<Image>())
         {
-			ChildImage.Add(t.GetComponent<Image>());
-			OrigImageColor.Add(t.color);
+			ChildImage.Add(image);
+			OrigImageColor.Add(image.color);
 			PressedImageColor.Add(SFun.HexToColor("9F9F9FFF"));
         }
 

@@ -138,7 +138,7 @@ public class TowerPlace : CubeController {
 		{
 			// The prefab path is built from the enum name, so each TowerType needs a matching
 			// "Tower_<type>" prefab under Resources.
-			GameObject go = GameObject.Instantiate(Resources.Load("Blocks/Towers/Tower_" + tower) as GameObject) as GameObject;
+			GameObject go = GameObject.Instantiate(Resources.Load("Blocks/Towers/Tower_" + tower) as GameObject);
 			this.tower = go.GetComponent<TowerController>();
 			this.tower.Init(tower);
 			go.transform.position = transform.position;

@@ -116,8 +116,7 @@ namespace Dordevel
                     byte[] data = Convert.FromBase64String(obj as string);
                     if (data != null)
                     {
-                        var result = tex.LoadImage(data);
-                        if(!result)
+                        if (!tex.LoadImage(data))
                             Debug.LogError("ButtonImage Load Error");
                     }
                     // The texture is stored even if loading failed, so the button may show a 1x1
