@@ -94,13 +94,13 @@ public abstract class BaseGameController : MonoBehaviour
     {
         PanelManager.GetInstance (typeof(TopPanel)).Show();
 
-        var d = new Dictionary<string, object>();
-        d.Add("Coins", PlayerInfo.Get(PlayerInfo.Param.Coins));
-        d.Add("Crystals", PlayerInfo.Get(PlayerInfo.Param.Crystals));
-        d.Add("Silver", silver);
-        d.Add("Level", MatchInfo.instance.levelId);
-        d.Add("KillEnemies", kills);
-        Analytics.LogEvent("loose", d);
+        var bundle = new Dictionary<string, object>();
+        bundle.Add("Coins", PlayerInfo.Get(PlayerInfo.Param.Coins));
+        bundle.Add("Crystals", PlayerInfo.Get(PlayerInfo.Param.Crystals));
+        bundle.Add("Silver", silver);
+        bundle.Add("Level", MatchInfo.instance.levelId);
+        bundle.Add("KillEnemies", kills);
+        Analytics.LogEvent("loose", bundle);
         {
             Popup.Show(PopupBuilder.Create()
                 .SetTitle("YOU DEAD")

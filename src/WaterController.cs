@@ -18,10 +18,10 @@ public class WaterController : MonoBehaviour
 
     void Update()
     {
-        const float dashSpeed = 360;
+        const float degreesPerWave = 360;
         // One full cycle every waveInSec seconds; amplitude is half a unit, since the sine is
         // divided by 2.
-        float baseAngle = Mathf.Abs(Time.time * dashSpeed / waveInSec) % 360;
+        float baseAngle = Mathf.Abs(Time.time * degreesPerWave / waveInSec) % degreesPerWave;
 
         transform.position = new Vector3 (0, Mathf.Sin(baseAngle * Mathf.Deg2Rad + offset)/2, 0) + basePos;
     }
