@@ -18,10 +18,13 @@ public class ExplosionManager : MonoBehaviour{
     }
 
     public static ExplosionManager GetInstance() {
-		// A cached instance is reused; otherwise one already in the scene is found before a new
-		// one is built.
+		// A cached instance is reused; otherwise one already in the scene is found, and given its
+		// pools if it has none, before a new one is built.
 		if (instance == null) {
 			instance = FindObjectOfType<ExplosionManager> ();
+			if (instance != null && instance.explosions1 == null) {
+				instance.CreateStack ();
+			}
 		}
 		if (instance == null) {
 			instance = CreateInstance ();

@@ -17,7 +17,7 @@ public class GameController : MonoBehaviour
         instance.health = levelInfo.startHealth;
         instance.OnCreate();
         Dordevel.SoundManager.Play("fight_music", true);
-        lastAddedEnergy = (long)PlayerPrefs.GetFloat("lastAddedEnergy", 0f);
+        lastAddedEnergy = long.Parse(PlayerPrefs.GetString("lastAddedEnergy", "0"));
         PanelManager.GetInstance(typeof(TopPanel)).Hide();
         StartCoroutine(CheckEnergy());
         UIController.GetInstance().UpdateUI();
@@ -32,8 +32,9 @@ public class GameController : MonoBehaviour
                 if (lastAddedEnergy > 0)
                 {
                     var energy = (time - lastAddedEnergy) / (3 * 60);
-                    lastAddedEnergy = time;
-                    PlayerPrefs.SetFloat("lastAddedEnergy", lastAddedEnergy);
+                    // Only whole intervals are counted, so the part of the next one is kept.
+                    lastAddedEnergy += energy * 3 * 60;
+                    PlayerPrefs.SetString("lastAddedEnergy", lastAddedEnergy.ToString());
                     PlayerInfo.Add(PlayerInfo.Param.Energy, energy);
                     if (PanelManager.GetInstance(typeof(TopPanel)).IsVisible())
                     {
@@ -43,7 +44,7 @@ public class GameController : MonoBehaviour
                 else
                 {
                     lastAddedEnergy = time;
-                    PlayerPrefs.SetFloat("lastAddedEnergy", time);
+                    PlayerPrefs.SetString("lastAddedEnergy", time.ToString());
                 }
             }
 

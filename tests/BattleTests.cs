@@ -182,5 +182,12 @@ public class BattleTests
         Dordevel.SoundManager.Stop("Explosion");
         manager.Explode(Vector3.zero);
         Assert.False(Host.Playing("Explosion"));
+
+        // A manager already in the scene is found and gets its pools too.
+        Host.Load("Level1");
+        var placed = new GameObject().AddComponent<ExplosionManager>();
+        Assert.Same(placed, ExplosionManager.GetInstance());
+        placed.Explode(Vector3.zero);
+        Assert.NotNull(Host.Find<ExplosionController>());
     }
 }

@@ -36,10 +36,10 @@ public class MatchTests
         Host.Load("Level1");
         long now = Utils.GetCurrentTime();
         // The first start only notes the time.
-        Assert.InRange(PlayerPrefs.GetFloat("lastAddedEnergy"), now - 100, now + 100);
+        Assert.InRange(long.Parse(PlayerPrefs.GetString("lastAddedEnergy")), now - 100, now + 100);
         Assert.Equal(30, PlayerInfo.Get(PlayerInfo.Param.Energy));
 
-        PlayerPrefs.SetFloat("lastAddedEnergy", now - 7 * 60);
+        PlayerPrefs.SetString("lastAddedEnergy", (now - 7 * 60).ToString());
         UnityEngine.SceneManagement.SceneManager.LoadScene("Level1");
         Engine.Step();
         Assert.Equal(32, PlayerInfo.Get(PlayerInfo.Param.Energy));

@@ -111,9 +111,9 @@ namespace Dordevel
                 obj = string.Empty;
                 if (dict.TryGetValue("image", out obj))
                 {
-                    Texture2D tex = new Texture2D(1 , 1, TextureFormat.ARGB32, false);
                     // Throws on invalid base64, which stops the method before storing the button.
                     byte[] data = Convert.FromBase64String(obj as string);
+                    Texture2D tex = new Texture2D(1 , 1, TextureFormat.ARGB32, false);
                     if (data != null)
                     {
                         if (!tex.LoadImage(data))
@@ -130,7 +130,9 @@ namespace Dordevel
                 }
             }
 
-            // Replaces any earlier button before notifying listeners.
+            // Replaces any earlier button, releasing its texture, before notifying listeners.
+            if (SeeAlsoButton != null)
+                Destroy(SeeAlsoButton.Texture);
             SeeAlsoButton = button;
 
             ButtonLoaded();
